@@ -13,11 +13,10 @@ class Program
     {
         var s = new Dictionary<string, string>();
         var d = new Dictionary<string, double>();
-        foreach (var line in File.ReadAllLines(args[0], Encoding.UTF8).Where(l => l.Contains('=')))
+        foreach (var kv in File.ReadAllLines(args[0], Encoding.UTF8).Select(l => l.Split(new[] { '=' }, 2)).Where(kv => kv.Length == 2))
         {
-            string key = line.Substring(0, line.IndexOf('=')).Trim(), value = line.Substring(line.IndexOf('=') + 1).Trim();
-            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var n)) d[key] = n;
-            else s[key] = value;
+            if (double.TryParse(kv[1].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var n)) d[kv[0].Trim()] = n;
+            else s[kv[0].Trim()] = kv[1].Trim();
         }
         var (families, draw) = new DrawMethod_SS_Y_NHL.DrawMethod_SS_Y_NHL().DrawMethod();
         if (!families.Contains(s["族名"]))

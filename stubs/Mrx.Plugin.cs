@@ -38,7 +38,7 @@ namespace Mrx.Plugin
 
     public static class Drawing
     {
-        public static readonly Dictionary<ulong, Entity> Entities = new Dictionary<ulong, Entity>();
+        public static readonly SortedDictionary<ulong, Entity> Entities = new SortedDictionary<ulong, Entity>();
         static ulong last;
 
         internal static ulong Add(Entity e)
