@@ -63,7 +63,7 @@ namespace DrawMethod_SS_Y_NHL
                     new Point(0,0,0.075)
                     };
                     Polyline PL_1 = new Polyline();
-                    foreach (var (p, b) in Pts_1.Zip(new double[11], (p, b) => (p, b)))
+                    foreach (var (p, b) in Pts_1.Zip(new double[Pts_1.Length], (p, b) => (p, b)))
                     {
                         PL_1.AddVertex(p, b);
                     }
@@ -89,7 +89,7 @@ namespace DrawMethod_SS_Y_NHL
                     new Point(0,0,0.075)
                     };
                     Polyline PL_2 = new Polyline();
-                    foreach (var (p, b) in Pts_2.Zip(new double[11], (p, b) => (p, b)))
+                    foreach (var (p, b) in Pts_2.Zip(new double[Pts_2.Length], (p, b) => (p, b)))
                     {
                         PL_2.AddVertex(p, b);
                     }
@@ -115,7 +115,7 @@ namespace DrawMethod_SS_Y_NHL
                     new Point(0,0,0.075)
                     };
                     Polyline PL_3 = new Polyline();
-                    foreach (var (p, b) in Pts_3.Zip(new double[11], (p, b) => (p, b)))
+                    foreach (var (p, b) in Pts_3.Zip(new double[Pts_3.Length], (p, b) => (p, b)))
                     {
                         PL_3.AddVertex(p, b);
                     }
