@@ -147,7 +147,7 @@ namespace DrawMethod_SS_Y_NHL
 
                     //将文字颜色转换为Color
                     Color color = (Color)new WebColorConverter().ConvertFromString(s["color"]);
-                    Tools.SetObjectColor(id, (int)color.R, (int)color.G, (int)color.B);
+                    Tools.SetObjectColor(id, color.R, color.G, color.B);
                 }));
         }
     }
